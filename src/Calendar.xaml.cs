@@ -88,7 +88,7 @@ public partial class Calendar : ContentPage
         // Setting Text raises OnDateEntryTextChanged, which sets the picker to this same date; the
         // picker does not raise DateSelected for an unchanged date, so the two handlers do not
         // loop.
-        DateEntry.Text = e.NewDate.ToString("MM/dd/yyyy");
+        DateEntry.Text = e.NewDate?.ToString("MM/dd/yyyy");
     }
 
     private void OnDateTapped(object sender, EventArgs e)

@@ -1,6 +1,3 @@
-using CommunityToolkit.Maui.Core;
-using CommunityToolkit.Maui.Views;
-
 namespace obvetia;
 
 public partial class HammerCurls : ContentPage

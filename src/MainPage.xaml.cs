@@ -3,14 +3,39 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Storage;
-using Google.Apis.Auth.OAuth2;
-using Google.Apis.Services;
-using Google.Apis.Gmail.v1;
-using Google.Apis.Gmail.v1.Data;
-using MimeKit;
 
 namespace obvetia
 {
+    public partial class MainPage : ContentPage
+    {
+        public MainPage()
+        {
+            InitializeComponent();
+        }
+
+        private async void OnLoginClicked(object sender, EventArgs e)
+        {
+            if (string.IsNullOrEmpty(EmailEntry.Text) || string.IsNullOrEmpty(PasswordEntry.Text))
+            {
+                await DisplayAlertAsync("Login", "Please enter your email and password.", "OK");
+            }
+            // Register keeps each account's password under its email.
+            else if (Preferences.Get("Account:" + EmailEntry.Text, string.Empty) != PasswordEntry.Text)
+            {
+                await DisplayAlertAsync("Login", "Wrong email or password.", "OK");
+            }
+            else
+            {
+                await Navigation.PushAsync(new Dashboard());
+            }
+        }
+
+        private async void OnRegisterClicked(object sender, EventArgs e)
+        {
+            await Navigation.PushAsync(new Register());
+        }
+    }
+
      public class DateItem : INotifyPropertyChanged
 {
     private bool _isEntryVisible;
