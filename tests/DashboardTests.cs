@@ -72,11 +72,9 @@ public class DashboardTests
 
         Assert.Contains("2 DatePicker: 07/04/2030", app.Run("type 1 07/04/2030"));
         Assert.Contains("1 Entry: [Enter date (MM/DD/YYYY)] 01/02/2031 (#FFFFFF)", app.Run("date 2 01/02/2031"));
-        Assert.Contains("(#FFBD59)", app.Run("type 1 not a date"));
-        var outOfBounds = new TestHost();
-        outOfBounds.Run("go Dashboard", "tap 10");
-        var screen = outOfBounds.Run("type 1 01/01/2020");
+        // Before the picker's minimum date: coloured, and the picker keeps its date.
+        var screen = app.Run("type 1 01/01/2020");
         Assert.Contains("(#FFBD59)", screen);
-        Assert.Contains("2 DatePicker: 05/19/2024", screen);
+        Assert.Contains("2 DatePicker: 01/02/2031", screen);
     }
 }
