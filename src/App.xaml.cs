@@ -9,7 +9,7 @@ public partial class App : Application
     {
         InitializeComponent();
 
-        // NavigationPage wraps the shell so pages can be pushed and popped.
-        MainPage = new NavigationPage(new AppShell());
+        // The shell is the root page; pages are pushed and popped on its navigation stack.
+        MainPage = new AppShell();
     }
 }

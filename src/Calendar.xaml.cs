@@ -3,7 +3,9 @@ using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Storage;
 using System;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Colors = Microsoft.Maui.Graphics.Colors;
 
 namespace obvetia;
@@ -35,26 +37,26 @@ public partial class Calendar : ContentPage
 
         if (!string.IsNullOrEmpty(savedDates))
         {
-            var dateList = savedDates.Split('|')
+            // A day's text starts with its "O" date, so only a '|' before one separates two days.
+            var dateList = Regex.Split(savedDates, @"\|(?=\d{4}-\d\d-\d\dT)")
                 .Select(item => DateItem.FromSerializedString(item)) // Convert serialized string to DateItem
                 .ToList();
 
             foreach (var dateItem in dateList)
             {
-                Dates.Add(dateItem);
+                if (dateItem.Date.Date >= DateTime.Today) // Days before today have left the list
+                    Dates.Add(dateItem);
             }
         }
-        else
-        {
-            // The thirty days are generated only when nothing is stored; after the first save, the
-            // stored list is restored instead.
-            GenerateDates(); // Generate default dates if no saved data exists
-        }
+
+        // The stored days from today on are kept and the days after them generated, so the list
+        // always covers today plus the next 29 days.
+        GenerateDates();
     }
 
     private void GenerateDates()
     {
-        for (int i = 0; i < 30; i++)
+        for (int i = Dates.Count; i < 30; i++)
         {
             // Day 0 is today, so the list covers today plus the next 29 days.
             Dates.Add(new DateItem { Date = DateTime.Now.AddDays(i) });
@@ -63,19 +65,21 @@ public partial class Calendar : ContentPage
 
     private void SaveDates()
     {
-        // SaveDates joins with the same '|' separator that LoadDates splits on.
+        // SaveDates joins with the '|' separator that LoadDates splits on.
         var serializedData = string.Join("|", Dates.Select(d => d.ToSerializedString()));
         Preferences.Set("SavedPlans", serializedData);
     }
 
     private void OnDateEntryTextChanged(object sender, TextChangedEventArgs e)
     {
-        // Both bounds are checked so the picker is only given dates inside its allowed range.
-        if (DateTime.TryParse(e.NewTextValue, out var parsedDate) &&
+        // Both bounds are checked so the picker is only given dates inside its allowed range. The
+        // text is read month first, as OnDateSelected writes it, whatever the device's culture.
+        if (DateTime.TryParse(e.NewTextValue, CultureInfo.InvariantCulture, DateTimeStyles.None, out var parsedDate) &&
             parsedDate >= DatePicker.MinimumDate &&
             parsedDate <= DatePicker.MaximumDate)
         {
             DatePicker.Date = parsedDate;
+            DateEntry.TextColor = Colors.White;
         }
         else
         {
@@ -88,7 +92,7 @@ public partial class Calendar : ContentPage
         // Setting Text raises OnDateEntryTextChanged, which sets the picker to this same date; the
         // picker does not raise DateSelected for an unchanged date, so the two handlers do not
         // loop.
-        DateEntry.Text = e.NewDate?.ToString("MM/dd/yyyy");
+        DateEntry.Text = e.NewDate?.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
     }
 
     private void OnDateTapped(object sender, EventArgs e)

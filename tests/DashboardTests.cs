@@ -1,3 +1,5 @@
+using System.Globalization;
+using Microsoft.Maui.Storage;
 using Xunit;
 
 namespace obvetia.Tests;
@@ -49,19 +51,28 @@ public class DashboardTests
 
         Assert.Contains("4 Entry: [Enter plan]", app.Run("tap 3"));
         Assert.DoesNotContain("[Enter plan]", app.Run("tap 3"));
+
+        // Days saved five days ago, with a plan for tomorrow: the list still starts today.
+        app.Run("back");
+        Preferences.Set("SavedPlans", string.Join("|", Enumerable.Range(-5, 30).Select(i =>
+            new DateItem { Date = DateTime.Now.AddDays(i), Plan = i == 1 ? "Swim" : "" }.ToSerializedString())));
+        screen = app.Run("tap 10", "tap 4");
+        Assert.Contains($"3 Label: {DateTime.Now:dddd, MMMM dd, yyyy}", screen);
+        Assert.Contains("5 Entry: [Enter plan] Swim", screen);
+        Assert.Contains($"33 Label: {DateTime.Now.AddDays(29):dddd, MMMM dd, yyyy}", screen);
     }
 
     [Fact]
     public void Calendar_saves_plans_on_leaving_and_restores_them_after_a_restart()
     {
         var app = OpenDashboard();
-        app.Run("tap 10", "tap 3", "type 4 Legs; then stretch", "tap 5", "type 6 Rest", "back");
+        app.Run("tap 10", "tap 3", "type 4 Legs; then stretch", "tap 5", "type 6 Rest | walk", "back");
         app.Restart();
         app.Run("go Dashboard");
 
         var screen = app.Run("tap 10", "tap 3", "tap 5");
         Assert.Contains("4 Entry: [Enter plan] Legs; then stretch", screen);
-        Assert.Contains("6 Entry: [Enter plan] Rest", screen);
+        Assert.Contains("6 Entry: [Enter plan] Rest | walk", screen);
     }
 
     [Fact]
@@ -72,9 +83,15 @@ public class DashboardTests
 
         Assert.Contains("2 DatePicker: 07/04/2030", app.Run("type 1 07/04/2030"));
         Assert.Contains("1 Entry: [Enter date (MM/DD/YYYY)] 01/02/2031 (#FFFFFF)", app.Run("date 2 01/02/2031"));
+        // A day-first culture reads the entry month first too, as the picker writes it.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+        Assert.Contains("1 Entry: [Enter date (MM/DD/YYYY)] 01/20/2031 (#FFFFFF)", app.Run("date 2 01/20/2031"));
+        Assert.Contains("2 DatePicker: 03/05/2031", app.Run("type 1 03/05/2031"));
+        CultureInfo.CurrentCulture = culture;
         // Before the picker's minimum date: coloured, and the picker keeps its date.
         var screen = app.Run("type 1 01/01/2020");
         Assert.Contains("(#FFBD59)", screen);
-        Assert.Contains("2 DatePicker: 01/02/2031", screen);
+        Assert.Contains("2 DatePicker: 03/05/2031", screen);
     }
 }

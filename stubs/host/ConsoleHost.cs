@@ -43,19 +43,15 @@ public sealed class ConsoleHost
 
     public Window Window { get; }
 
-    public Shell Shell => (Shell)((NavigationPage)Window.Page!).RootPage;
+    public Shell Shell => (Shell)Window.Page!;
 
     public Page CurrentPage
     {
         get
         {
-            var page = ((NavigationPage)Window.Page!).CurrentPage;
-            if (page is Shell shell)
-            {
-                // A platform creates the page of the Shell item it shows.
-                ((IShellContentController)shell.CurrentItem.CurrentItem.CurrentItem).GetOrCreateContent();
-                page = shell.CurrentPage;
-            }
+            // A platform creates the page of the Shell item it shows.
+            ((IShellContentController)Shell.CurrentItem.CurrentItem.CurrentItem).GetOrCreateContent();
+            var page = Shell.CurrentPage;
             GiveHandler(page);
             return page;
         }
