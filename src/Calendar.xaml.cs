@@ -83,7 +83,7 @@ public partial class Calendar : ContentPage
         }
         else
         {
-            DateEntry.TextColor = Microsoft.Maui.Graphics.Color.FromArgb("#FFBD59");
+            DateEntry.TextColor = Color.FromArgb("#FFBD59");
         }
     }
 
